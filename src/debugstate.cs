@@ -1,0 +1,5 @@
+public enum debugstate
+{
+    ds_normal,
+    ds_debug,
+}

@@ -1,0 +1,6 @@
+public enum fingerstate
+{
+    fs_up,
+    fs_press,
+    fs_move,
+}

@@ -1,0 +1,5 @@
+public class serverInfo
+{
+    public int id;
+    public string name;
+}
