@@ -15,8 +15,8 @@ namespace UnityEngine
         public string name;
 
         /// <summary>
-        /// At once, not at the end of the frame: a component leaves its GameObject, a GameObject
-        /// leaves its parent and the scene; each gets OnDestroy.
+        /// At once: a component leaves its GameObject, a GameObject leaves its parent and the
+        /// scene; each component gone gets OnDestroy.
         /// </summary>
         public static void Destroy(Object obj, float t = 0)
         {
@@ -30,10 +30,7 @@ namespace UnityEngine
             GameObject g = (GameObject)obj;
             g.transform.parent = null;
             GameObject.scene.Remove(g);
-            foreach (Component each in g.Tree().SelectMany(o => o.components).ToList())
-            {
-                each.Call("OnDestroy", null);
-            }
+            g.Tree().SelectMany(o => o.components).ToList().ForEach(each => each.Call("OnDestroy", null));
         }
     }
 
@@ -42,29 +39,17 @@ namespace UnityEngine
         public GameObject gameObject;
         internal bool started;
 
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
+        public Transform transform => gameObject.transform;
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         internal void Call(string method, object arg)
         {
             MethodInfo m = GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-            if (m != null)
-            {
-                m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { arg });
-            }
+            m?.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { arg });
         }
 
-        internal Component Copy()
-        {
-            return (Component)MemberwiseClone();
-        }
+        internal Component Copy() => (Component)MemberwiseClone();
     }
 
     public class MonoBehaviour : Component
@@ -97,19 +82,10 @@ namespace UnityEngine
             scene.Add(this);
         }
 
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-        }
+        public void SetActive(bool value) => activeSelf = value;
 
-        internal bool activeInHierarchy
-        {
-            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
+        internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        /// <summary>
-        /// Adds the component and sends it Awake.
-        /// </summary>
         public T AddComponent<T>() where T : Component, new()
         {
             T c = new T();
@@ -117,6 +93,9 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>
+        /// Adds the component and sends it Awake.
+        /// </summary>
         internal void Add(Component c)
         {
             c.gameObject = this;
@@ -124,36 +103,18 @@ namespace UnityEngine
             c.Call("Awake", null);
         }
 
-        public T GetComponent<T>()
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public T GetComponentInChildren<T>()
-        {
-            return Tree().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        }
+        public T GetComponentInChildren<T>() => Tree().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 
         /// <summary>
         /// Calls the method, public or not, on each component that has it.
         /// </summary>
-        public void SendMessage(string method, object arg = null)
-        {
-            foreach (Component c in components.ToList())
-            {
-                c.Call(method, arg);
-            }
-        }
+        public void SendMessage(string method, object arg = null) => components.ToList().ForEach(c => c.Call(method, arg));
 
-        public static GameObject Find(string name)
-        {
-            return All().FirstOrDefault(g => g.name == name);
-        }
+        public static GameObject Find(string name) => All().FirstOrDefault(g => g.name == name);
 
-        internal static IEnumerable<GameObject> All()
-        {
-            return scene.ToList().SelectMany(g => g.Tree());
-        }
+        internal static IEnumerable<GameObject> All() => scene.ToList().SelectMany(g => g.Tree());
 
         internal IEnumerable<GameObject> Tree()
         {
@@ -188,15 +149,9 @@ namespace UnityEngine
             }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
+        public int childCount => children.Count;
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
+        public Transform GetChild(int index) => children[index];
     }
 
     public struct Vector2
@@ -210,10 +165,7 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static float Distance(Vector2 a, Vector2 b)
-        {
-            return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
-        }
+        public static float Distance(Vector2 a, Vector2 b) => (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
     }
 
     public struct Vector3
@@ -232,15 +184,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
 
-        public static void LogError(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void LogError(object message) => Console.WriteLine(message);
     }
 
     public enum KeyCode { A, B, C, D, M, N, S, X, Y, Escape, Home, F1, F2, F6 }
@@ -262,55 +208,31 @@ namespace UnityEngine
         public static readonly List<KeyCode> keys = new List<KeyCode>();
         public static readonly List<Touch> touches = new List<Touch>();
 
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return keys.Contains(key);
-        }
+        public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
 
-        public static int touchCount
-        {
-            get { return touches.Count; }
-        }
+        public static int touchCount => touches.Count;
 
-        public static Touch GetTouch(int index)
-        {
-            return touches[index];
-        }
+        public static Touch GetTouch(int index) => touches[index];
     }
 
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 
-        public static int GetInt(string key)
-        {
-            return ints.TryGetValue(key, out int value) ? value : 0;
-        }
+        public static int GetInt(string key) => ints.TryGetValue(key, out int value) ? value : 0;
 
-        public static void SetInt(string key, int value)
-        {
-            ints[key] = value;
-        }
+        public static void SetInt(string key, int value) => ints[key] = value;
 
-        public static void DeleteAll()
-        {
-            ints.Clear();
-        }
+        public static void DeleteAll() => ints.Clear();
     }
 
     public static class Application
     {
         public static bool isQuitting;
 
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
-        }
+        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
-        public static void Quit()
-        {
-            isQuitting = true;
-        }
+        public static void Quit() => isQuitting = true;
 
         /// <summary>
         /// One frame: Start once on each component of an active object that has not started, then
@@ -324,10 +246,7 @@ namespace UnityEngine
                 c.started = true;
                 c.Call("Start", null);
             }
-            foreach (Component c in live.Where(c => c.gameObject.activeInHierarchy))
-            {
-                c.Call("Update", null);
-            }
+            live.Where(c => c.gameObject.activeInHierarchy).ToList().ForEach(c => c.Call("Update", null));
             Input.keys.Clear();
             Input.touches.Clear();
         }
