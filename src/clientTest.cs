@@ -279,13 +279,11 @@ public class clientTest : MonoBehaviour
     /// </summary>
     public void ReadOneFile(string path,Cb_ReadFile cbresult)
     {
-        // Only one callback is kept; a second read started before the first finishes replaces it,
-        // so both results go to the newer callback.
         cb_readfile = cbresult;
-        StartCoroutine(ReadOneFile(path));
+        StartCoroutine(ReadOneFile(cbresult, path));
     }
 
-    IEnumerator ReadOneFile(string path)
+    IEnumerator ReadOneFile(Cb_ReadFile cb_readfile, string path)
     {
         WWW wwwfile = new WWW(path);
         yield return wwwfile;
@@ -293,6 +291,7 @@ public class clientTest : MonoBehaviour
         {
             cb_readfile(wwwfile.text);
         }
+        wwwfile.Dispose();
     }
 }
 #endregion

@@ -55,12 +55,18 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         /// <summary>
-        /// Runs the routine to its end at once.
+        /// The routines that have yielded; each frame goes on with them.
+        /// </summary>
+        internal static readonly List<IEnumerator> routines = new List<IEnumerator>();
+
+        /// <summary>
+        /// Runs the routine to its first yield.
         /// </summary>
         public void StartCoroutine(IEnumerator routine)
         {
-            while (routine.MoveNext())
+            if (routine.MoveNext())
             {
+                routines.Add(routine);
             }
         }
     }
@@ -236,7 +242,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Start once on each component of an active object that has not started, then
-        /// Update on each component of an object still active.
+        /// Update on each component of an object still active, then each yielded routine goes on.
         /// </summary>
         public static void RunFrame()
         {
@@ -247,6 +253,7 @@ namespace UnityEngine
                 c.Call("Start", null);
             }
             live.Where(c => c.gameObject.activeInHierarchy).ToList().ForEach(c => c.Call("Update", null));
+            MonoBehaviour.routines.ToList().Where(r => !r.MoveNext()).ToList().ForEach(r => MonoBehaviour.routines.Remove(r));
             Input.keys.Clear();
             Input.touches.Clear();
         }
@@ -255,7 +262,7 @@ namespace UnityEngine
     /// <summary>
     /// Reads a local file, given as a path or a file:// URL.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public readonly string text;
 
@@ -263,5 +270,10 @@ namespace UnityEngine
         {
             text = File.ReadAllText(url.StartsWith("file://") ? url.Substring(7) : url);
         }
+
+        /// <summary>
+        /// Holds nothing to release: the file is read whole.
+        /// </summary>
+        public void Dispose() { }
     }
 }

@@ -299,14 +299,18 @@ public class JobTests
     }
 
     [Fact]
-    public void ReadOneFile_HandsTheFileTextToTheCallback()
+    public void ReadOneFile_HandsEachFileTextToItsOwnCallback()
     {
         StartScene();
         string path = Application.streamingAssetsPath + "/push_list.txt";
-        string text = null;
+        string other = Path.Combine(AppContext.BaseDirectory, "Tests.deps.json");
+        string text = null, second = null;
         clientTest.Ins.ReadOneFile(path, t => text = t);
+        clientTest.Ins.ReadOneFile(other, t => second = t);
+        Application.RunFrame();
 
         Assert.Equal(File.ReadAllText(path), text);
+        Assert.Equal(File.ReadAllText(other), second);
     }
 
     [Fact]
