@@ -24,11 +24,11 @@ public class dbgMgr
     public List<finger> list_fingers = new List<finger>();
     public int finger_max = 3;
     public float trigger_len = 10f;
-    public bool isTood = false;
-    public void tooggle()
+    public bool isToggled = false;
+    public void toggle()
     {
-        isTood = !isTood;
-        if (isTood)
+        isToggled = !isToggled;
+        if (isToggled)
         {
             enableDebugState();
         }
@@ -103,7 +103,7 @@ public class dbgMgr
             return;
         }
         finger f = getFinger(pos);
-        f.setStata(s, position);
+        f.setState(s, position);
     }
 
     /// <summary>
@@ -167,7 +167,7 @@ public class finger
     /// Only the position that belongs to the new state is updated; the others keep their last
     /// values.
     /// </summary>
-    public void setStata(fingerstate s, Vector2 pos)
+    public void setState(fingerstate s, Vector2 pos)
     {
         this.state = s;
         if(state == fingerstate.fs_press)

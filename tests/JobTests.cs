@@ -338,10 +338,10 @@ public class JobTests
         dbgMgr.Ins.postDebugMsg("hello");
         Assert.Equal(new[] { "hello" }, Obj("dbg_list").GetComponent<UITextList>().lines);
 
-        dbgMgr.Ins.tooggle();
-        Assert.Equal(dbgMgr.Ins.isTood, On("dbg_ui"));
-        dbgMgr.Ins.tooggle();
-        Assert.Equal(dbgMgr.Ins.isTood, On("dbg_ui"));
+        dbgMgr.Ins.toggle();
+        Assert.Equal(dbgMgr.Ins.isToggled, On("dbg_ui"));
+        dbgMgr.Ins.toggle();
+        Assert.Equal(dbgMgr.Ins.isToggled, On("dbg_ui"));
     }
 
     [Fact]
