@@ -7,10 +7,10 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The jobs, each through the example's scene, built afresh; the scripts keep static singletons,
-/// so these run one at a time.
+/// What the scripts do, each through the example's scene built afresh; the scripts keep static
+/// singletons, so these run one at a time.
 /// </summary>
-public class JobTests
+public class SceneTests
 {
     static void StartScene()
     {
